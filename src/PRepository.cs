@@ -132,7 +132,7 @@ namespace Perversy
             Process pr = new Process();
             pr.StartInfo = new ProcessStartInfo();
             pr.StartInfo.Arguments = "l -slt \"" + path + "\"";
-            pr.StartInfo.FileName = "7z\\7za.exe";
+            pr.StartInfo.FileName = "7z" + Path.DirectorySeparatorChar + "7za.exe";
             pr.StartInfo.RedirectStandardOutput = true;
             pr.StartInfo.UseShellExecute = false;
             pr.StartInfo.CreateNoWindow = true;
@@ -146,12 +146,18 @@ namespace Perversy
             using (StreamReader sr = pr.StandardOutput)
             {
                 string s;
+                bool entries = false;
                 // All of standard output is read before WaitForExit. Waiting first could block for
                 // good once 7za fills the pipe buffer.
                 while ((s = PUtils.OemToChar1(pr.StandardOutput.ReadLine())) != null)
                 {
-                    // Each "Path = " line starts a new entry, so the entry built so far is stored
-                    // first. The last entry is stored after the loop.
+                    // The entries follow the "----------" line; the block before it describes the
+                    // archive itself. Each "Path = " line starts a new entry, so the entry built so
+                    // far is stored first. The last entry is stored after the loop.
+                    if (s == "----------")
+                        entries = true;
+                    if (!entries)
+                        continue;
                     if (s.IndexOf("Path = ") == 0)
                     {
                         if (current != "")
@@ -307,7 +313,7 @@ namespace Perversy
             Process pr = new Process();
             pr.StartInfo = new ProcessStartInfo();
             pr.StartInfo.Arguments = string.Format("d -r \"{0}\" \"{1}\" ", archive, name);
-            pr.StartInfo.FileName = "7z\\7za.exe";
+            pr.StartInfo.FileName = "7z" + Path.DirectorySeparatorChar + "7za.exe";
             pr.StartInfo.UseShellExecute = false;
             pr.StartInfo.CreateNoWindow = true;
             pr.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
@@ -326,7 +332,7 @@ namespace Perversy
             // temp folder under its escaped name. That is why the next step can rebuild its path
             // with Path.Combine.
             pr.StartInfo.Arguments = string.Format("e -y \"{0}\" \"-o{1}\" \"{2}\" ", archive, folder, name);
-            pr.StartInfo.FileName = "7z\\7za.exe";
+            pr.StartInfo.FileName = "7z" + Path.DirectorySeparatorChar + "7za.exe";
             pr.StartInfo.UseShellExecute = false;
             pr.StartInfo.CreateNoWindow = true;
             pr.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
@@ -381,7 +387,7 @@ namespace Perversy
             Process pr = new Process();
             pr.StartInfo = new ProcessStartInfo();
             pr.StartInfo.Arguments = "a \"" + archive + "\" \"" + file + "\"";
-            pr.StartInfo.FileName = "7z\\7za.exe";
+            pr.StartInfo.FileName = "7z" + Path.DirectorySeparatorChar + "7za.exe";
             pr.StartInfo.UseShellExecute = false;
             pr.StartInfo.CreateNoWindow = true;
             pr.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
@@ -709,7 +715,7 @@ namespace Perversy
             Process pr = new Process();
             pr.StartInfo = new ProcessStartInfo();
             pr.StartInfo.Arguments = string.Format("l -slt \"{0}\" \"{1}\"", archive, name);
-            pr.StartInfo.FileName = "7z\\7za.exe";
+            pr.StartInfo.FileName = "7z" + Path.DirectorySeparatorChar + "7za.exe";
             pr.StartInfo.RedirectStandardOutput = true;
             pr.StartInfo.UseShellExecute = false;
             pr.StartInfo.CreateNoWindow = true;
@@ -724,8 +730,14 @@ namespace Perversy
             using (StreamReader sr = pr.StandardOutput)
             {
                 string s;
+                bool entries = false;
                 while ((s = PUtils.OemToChar1(pr.StandardOutput.ReadLine())) != null)
                 {
+                    // As in GetPerversyFiles, the entries follow the "----------" line.
+                    if (s == "----------")
+                        entries = true;
+                    if (!entries)
+                        continue;
                     if (s.IndexOf("Path = ") == 0)
                     {
                         if (current != "")

@@ -1,0 +1,10 @@
+namespace Perversy
+{
+    public class PConstants
+    {
+        /// <summary>
+        /// Taken by every public member of PRepository.
+        /// </summary>
+        public static readonly object lock1 = new object();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Perversy
+{
+    public enum PMVSFileStatus
+    {
+        Ok,
+        Changed,
+        New,
+        Deleted,
+        Error
+    }
+}

@@ -1,0 +1,9 @@
+namespace Perversy
+{
+    public enum PMVSProjectStatus
+    {
+        OK,
+        Changed,
+        Error
+    }
+}
