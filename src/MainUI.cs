@@ -33,8 +33,10 @@ namespace Perversy
 			if (p == null)
 				return false;
 
+			// HistoryUI empties the list it is given before it raises a command, and the command
+			// needs the statuses and versions that Load set, so it gets a copy.
 			if (this.file == null)
-				this.historyUI1.SetFiles(p, p.Files);
+				this.historyUI1.SetFiles(p, new List<PFile>(p.Files));
 			else
 				this.historyUI1.SetFiles(p, this.repository.GetFileVersions(p, this.file));
 			return true;

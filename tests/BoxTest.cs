@@ -11,7 +11,7 @@ namespace Perversy.Tests
 {
     /// <summary>
     /// One box named "box" in a temporary folder, with Config.xml under that folder too. Modal dialogs
-    /// are answered here, so no test waits for a person.
+    /// are answered with OK here, so no test waits for a person.
     /// </summary>
     public abstract class BoxTest : IDisposable
     {
@@ -21,8 +21,6 @@ namespace Perversy.Tests
         protected PRepository repository = new PRepository();
         /// <summary>The text of each ExceptionUI that was closed.</summary>
         protected readonly List<string> errors = new List<string>();
-        /// <summary>What a folder dialog answers, with OK.</summary>
-        protected string folderToChoose;
         private readonly Timer timer = new Timer();
         private int writes;
 
@@ -44,9 +42,7 @@ namespace Perversy.Tests
                     continue;
                 if (f is ExceptionUI)
                     this.errors.Add(f.Controls["textBoxException"].Text);
-                else
-                    ((FolderBrowserDialog)f.Tag).SelectedPath = this.folderToChoose;
-                f.DialogResult = f is ExceptionUI ? DialogResult.Cancel : DialogResult.OK;
+                ((Button)f.AcceptButton).PerformClick();
                 return;
             }
         }
