@@ -86,8 +86,9 @@ namespace Perversy.Tests
             }
 
             this.AddVersions("a.txt", "v1");
-            Assert.Equal(PMVSFileStatus.Ok, this.Load().GetItemByPath("a.txt").Status);
-            Assert.Equal(1, this.Load().GetItemByPath("a.txt").Version);
+            PFile a = this.Load().GetItemByPath("a.txt");
+            Assert.Equal(PMVSFileStatus.Ok, a.Status);
+            Assert.Equal(1, a.Version);
         }
 
         [Fact]
