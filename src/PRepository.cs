@@ -264,13 +264,17 @@ namespace Perversy
         {
             lock (PConstants.lock1)
             {
-                // Restores the archived version that matches the recorded Version of the file,
-                // overwriting the working copy.
+                // Restores the last archived version of the file, overwriting the working copy.
+                // A Changed file's Version was already incremented during loading, so the
+                // archived one is the number before it.
                 PFile f = p.GetItemByPath(path);
+                long version = f.Version;
+                if (f.Status == PMVSFileStatus.Changed)
+                    version--;
 
                 string tempDir = Path.GetTempPath();
                 string perversyFile = Path.Combine(p.Path, p.Name + ".PerVerSy-7z");
-                string name = f.Version + "?" + path;
+                string name = version + "?" + path;
                 name = Path2NormalizedPath(name);
 
                 RestoreFileFromPerversyArchive(perversyFile, name, tempDir);

@@ -123,13 +123,16 @@ namespace Perversy.Tests
         }
 
         [Fact]
-        public void RestoreFileFromProject_BringsBackTheRecordedVersion()
+        public void RestoreFileFromProject_BringsBackTheLastArchivedVersion()
         {
             this.AddVersions("a.txt", "v0", "v1");
             File.Delete(this.Full("a.txt"));
 
             this.repository.RestoreFileFromProject(this.Load(), "a.txt");
+            Assert.Equal("v1", this.Read("a.txt"));
 
+            this.Write("a.txt", "edited");
+            this.repository.RestoreFileFromProject(this.Load(), "a.txt");
             Assert.Equal("v1", this.Read("a.txt"));
         }
 
