@@ -98,6 +98,12 @@ namespace Perversy
 					if (files1 != null)
 						files = files1;
 	
+					index = -1;
+					if (listViewItems.SelectedIndices.Count > 0)
+					{
+						index = listViewItems.SelectedIndices[0];
+					}
+
 					this.listViewItems.Items.Clear();
 					// Row 0 is always the ".." up row, with icon 5 and a string Tag instead of a
 					// PFile. Double-click and the context menu treat index 0 as this row.
@@ -153,12 +159,6 @@ namespace Perversy
 					this.labelBox.Text = "         " + p.Name + " | " + Path.GetFileName(files[0].Path);
 					this.labelProjPath.Text = p.Path;
 	
-					index = -1;
-					if (listViewItems.SelectedIndices.Count > 0)
-					{
-						index = listViewItems.SelectedIndices[0];
-					}
-
 					foreach (PFile pf in files)
 					{
 						size = GetFriendlyBytes(pf.Size);
@@ -217,6 +217,8 @@ namespace Perversy
 						this.listViewItems.SelectedIndices.Add(index);
 					}
 	
+					if (this.pictureBox1.BackgroundImage != null)
+						this.pictureBox1.BackgroundImage.Dispose();
 					// Any project status other than OK or Error is shown as Changed.
 					if (p.Status == PMVSProjectStatus.OK)
 					{
