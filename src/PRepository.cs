@@ -716,6 +716,9 @@ namespace Perversy
 
         private List<string> GetFileVersionsFromPerversyArchive(string archive, string name)
         {
+            if (!File.Exists(archive))
+                return new List<string>();
+
             Process pr = new Process();
             pr.StartInfo = new ProcessStartInfo();
             pr.StartInfo.Arguments = string.Format("l -slt \"{0}\" \"{1}\"", archive, name);

@@ -110,6 +110,10 @@ namespace Perversy.Tests
         [Fact]
         public void GetFileVersions_ListsNewestFirstWithTheEditedCopyOnTop()
         {
+            this.Write("a.txt", "new");
+            this.Register();
+            Assert.Empty(this.repository.GetFileVersions(this.Load(), "a.txt"));
+
             this.AddVersions("a.txt", "v0", "v1");
             this.Write("a.txt", "working");
             this.Write("never.txt", "x");
