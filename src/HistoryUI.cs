@@ -573,7 +573,7 @@ namespace Perversy
 					if (pf.Status == PMVSFileStatus.Error)
 						return;
 					
-					if (pf.Status == PMVSFileStatus.Changed || pf.Index == 0)
+					if (pf.Status == PMVSFileStatus.Changed || pf.Status == PMVSFileStatus.New || pf.Index == 0)
 					{
 						path = Path.Combine(this.p.Path, pf.Path);
 						if (File.Exists(path))

@@ -110,7 +110,7 @@ namespace Perversy.Tests
         }
 
         [Fact]
-        public void Open_HandsTheOpenerATempCopyOfTheArchivedVersion()
+        public void Open_HandsTheOpenerTheArchivedVersionOrTheNewFile()
         {
             this.AddVersions("a.txt", "v0", "v1");
             // An xdg-open of the test's own, first on PATH, copies the file it is given.
@@ -125,16 +125,28 @@ namespace Perversy.Tests
             {
                 this.Show("a.txt");
                 this.Select(0);
-                this.Click("openToolStripMenuItem");
-                for (int i = 0; i < 100 && !File.Exists(opened); i++)
-                    System.Threading.Thread.Sleep(100);
+                Assert.Equal("v0", this.Open(opened));
+
+                // A New file has nothing archived, so the box's list opens its working copy.
+                this.Write("b.txt", "new");
+                this.Show(null);
+                foreach (ListViewItem i in this.list.Items)
+                    i.Selected = i.Tag is PFile && ((PFile)i.Tag).Path == "b.txt";
+                Assert.Equal("new", this.Open(opened));
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
             }
+        }
 
-            Assert.Equal("v0", File.ReadAllText(opened));
+        private string Open(string opened)
+        {
+            File.Delete(opened);
+            this.Click("openToolStripMenuItem");
+            for (int i = 0; i < 100 && !File.Exists(opened); i++)
+                System.Threading.Thread.Sleep(100);
+            return File.ReadAllText(opened);
         }
 
         [Fact]
