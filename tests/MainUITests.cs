@@ -130,8 +130,7 @@ namespace Perversy.Tests
                 // A New file has nothing archived, so the box's list opens its working copy.
                 this.Write("b.txt", "new");
                 this.Show(null);
-                foreach (ListViewItem i in this.list.Items)
-                    i.Selected = i.Tag is PFile && ((PFile)i.Tag).Path == "b.txt";
+                this.Select(0);
                 Assert.Equal("new", this.Open(opened));
             }
             finally
