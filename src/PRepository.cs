@@ -162,7 +162,7 @@ namespace Perversy
                     {
                         if (current != "")
                             ris.Add(current);
-                        current = NomralizedPath2Path(s.Substring("Path = ".Length));
+                        current = NormalizedPath2Path(s.Substring("Path = ".Length));
                     }
                     if (s.IndexOf("Size = ") == 0)
                         current = current + "?" + s.Substring("Size = ".Length);
@@ -204,7 +204,7 @@ namespace Perversy
         /// This is the exact reverse of Path2NormalizedPath, so "%0" must be undone last. Otherwise
         /// "%01" would turn into "%1" and then into "\".
         /// </summary>
-        private string NomralizedPath2Path(string npath)
+        private string NormalizedPath2Path(string npath)
         {
             npath = npath.Replace("%4", "?");
             npath = npath.Replace("%3", "/");
@@ -749,7 +749,7 @@ namespace Perversy
                     {
                         if (current != "")
                             ris.Add(current);
-                        current = NomralizedPath2Path(s.Substring("Path = ".Length));
+                        current = NormalizedPath2Path(s.Substring("Path = ".Length));
                     }
 
                     if (s.IndexOf("Size = ") == 0)
