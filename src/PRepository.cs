@@ -149,7 +149,7 @@ namespace Perversy
                 bool entries = false;
                 // All of standard output is read before WaitForExit. Waiting first could block for
                 // good once 7za fills the pipe buffer.
-                while ((s = PUtils.OemToChar1(pr.StandardOutput.ReadLine())) != null)
+                while ((s = PUtils.OemToChar(pr.StandardOutput.ReadLine())) != null)
                 {
                     // The entries follow the "----------" line; the block before it describes the
                     // archive itself. Each "Path = " line starts a new entry, so the entry built so
@@ -738,7 +738,7 @@ namespace Perversy
             {
                 string s;
                 bool entries = false;
-                while ((s = PUtils.OemToChar1(pr.StandardOutput.ReadLine())) != null)
+                while ((s = PUtils.OemToChar(pr.StandardOutput.ReadLine())) != null)
                 {
                     // As in GetPerversyFiles, the entries follow the "----------" line.
                     if (s == "----------")

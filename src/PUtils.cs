@@ -12,7 +12,7 @@ namespace Perversy
         /// Elsewhere 7za writes the same encoding that was read, so the line is returned unchanged.
         /// A null line stays null, which ends the callers' read loops.
         /// </summary>
-        public static string OemToChar1(string s)
+        public static string OemToChar(string s)
         {
             if (s == null || Environment.OSVersion.Platform != PlatformID.Win32NT)
                 return s;
