@@ -5,6 +5,6 @@ namespace Perversy
         /// <summary>
         /// Taken by every public member of PRepository.
         /// </summary>
-        public static readonly object lock1 = new object();
+        public static readonly object RepositoryLock = new object();
     }
 }

@@ -11,7 +11,7 @@ namespace Perversy
 {
     /// <summary>
     /// Project list plus all access to each project's ".PerVerSy-7z" archive. Public members take
-    /// PConstants.lock1, so 7za calls and list changes never overlap with each other.
+    /// PConstants.RepositoryLock, so 7za calls and list changes never overlap with each other.
     /// </summary>
     public class PRepository
     {
@@ -21,7 +21,7 @@ namespace Perversy
         {
             string file = GetConfigFile();
 
-            lock (PConstants.lock1)
+            lock (PConstants.RepositoryLock)
             {
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
@@ -89,7 +89,7 @@ namespace Perversy
         {
             string file = GetConfigFile();
 
-            lock (PConstants.lock1)
+            lock (PConstants.RepositoryLock)
             {
                 // The whole file is rewritten from Projects on each save. Names and paths are
                 // XML-escaped so quotes and ampersands survive the round trip through Load.
@@ -222,7 +222,7 @@ namespace Perversy
         /// </summary>
         public void RestoreExactFileFromProject(PProject p, string name, string path)
         {
-            lock (PConstants.lock1)
+            lock (PConstants.RepositoryLock)
             {
                 string originalFilePath = name.Split("?".ToCharArray())[1];
 
@@ -262,7 +262,7 @@ namespace Perversy
 
         public void RestoreFileFromProject(PProject p, string path)
         {
-            lock (PConstants.lock1)
+            lock (PConstants.RepositoryLock)
             {
                 // Restores the last archived version of the file, overwriting the working copy.
                 // A Changed file's Version was already incremented during loading, so the
@@ -289,7 +289,7 @@ namespace Perversy
 
         public void DeleteFileFromProject(PProject p, string path)
         {
-            lock (PConstants.lock1)
+            lock (PConstants.RepositoryLock)
             {
                 string perversyFile = Path.Combine(p.Path, p.Name + ".PerVerSy-7z");
                 // The "*" pattern removes every archived version of this path, and -r applies the
@@ -304,7 +304,7 @@ namespace Perversy
         /// </summary>
         public void DeleteExactFileFromProject(PProject p, string name)
         {
-            lock (PConstants.lock1)
+            lock (PConstants.RepositoryLock)
             {
                 string perversyFile = Path.Combine(p.Path, p.Name + ".PerVerSy-7z");
                 name = Path2NormalizedPath(name);
@@ -353,7 +353,7 @@ namespace Perversy
         /// </summary>
         public void AddFileToProject(PProject p, string path)
         {
-            lock (PConstants.lock1)
+            lock (PConstants.RepositoryLock)
             {
                 //Copy original file to a temp file
                 string tempLocation = Path.Combine(Path.GetTempPath(), "pvs73mpfi13.tmp");
@@ -630,7 +630,7 @@ namespace Perversy
 
         public PProject GetProjectByName(string name)
         {
-            lock (PConstants.lock1)
+            lock (PConstants.RepositoryLock)
             {
                 foreach (PProject p in Projects)
                     if (p.Name == name)
@@ -645,7 +645,7 @@ namespace Perversy
         /// </summary>
         public List<PFile> GetFileVersions(PProject p, string path)
         {
-            lock (PConstants.lock1)
+            lock (PConstants.RepositoryLock)
             {
                 string perversyFile = Path.Combine(p.Path, p.Name + ".PerVerSy-7z");
                 // The "*" matches any version number. Example: "src\a.txt" becomes the pattern
