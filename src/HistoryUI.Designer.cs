@@ -34,7 +34,7 @@ namespace Perversy
 			this.openToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.diffToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
-			this.onlineHelpToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+			this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.pictureBox1 = new System.Windows.Forms.PictureBox();
 			this.labelProjPath = new System.Windows.Forms.Label();
 			this.labelStatus = new System.Windows.Forms.Label();
@@ -126,7 +126,7 @@ namespace Perversy
 			this.openToolStripMenuItem,
 			this.diffToolStripMenuItem,
 			this.toolStripSeparator2,
-			this.onlineHelpToolStripMenuItem1});
+			this.aboutToolStripMenuItem});
 			this.contextMenuItems.Name = "contextMenuItems";
 			this.contextMenuItems.Size = new System.Drawing.Size(185, 198);
 			this.contextMenuItems.Opening += new System.ComponentModel.CancelEventHandler(this.ContextMenuItemsOpening);
@@ -189,12 +189,12 @@ namespace Perversy
 			this.toolStripSeparator2.Name = "toolStripSeparator2";
 			this.toolStripSeparator2.Size = new System.Drawing.Size(181, 6);
 			// 
-			// onlineHelpToolStripMenuItem1
+			// aboutToolStripMenuItem
 			// 
-			this.onlineHelpToolStripMenuItem1.Name = "onlineHelpToolStripMenuItem1";
-			this.onlineHelpToolStripMenuItem1.Size = new System.Drawing.Size(184, 22);
-			this.onlineHelpToolStripMenuItem1.Text = "&About";
-			this.onlineHelpToolStripMenuItem1.Click += new System.EventHandler(this.OnlineHelpToolStripMenuItem1Click);
+			this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
+			this.aboutToolStripMenuItem.Size = new System.Drawing.Size(184, 22);
+			this.aboutToolStripMenuItem.Text = "&About";
+			this.aboutToolStripMenuItem.Click += new System.EventHandler(this.AboutToolStripMenuItemClick);
 			// 
 			// pictureBox1
 			// 
@@ -259,7 +259,7 @@ namespace Perversy
 		private System.Windows.Forms.ToolStripMenuItem deleteFromPackageToolStripMenuItem;
 		private System.Windows.Forms.Label labelStatus;
 		private System.Windows.Forms.Label labelProjPath;
-		private System.Windows.Forms.ToolStripMenuItem onlineHelpToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
 		private System.Windows.Forms.Label labelBox;

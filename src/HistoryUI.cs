@@ -611,7 +611,7 @@ namespace Perversy
 			}
 			this.LoadItems(null, null);
 		}
-		private void OnlineHelpToolStripMenuItem1Click(object sender, EventArgs e)
+		private void AboutToolStripMenuItemClick(object sender, EventArgs e)
 		{
 			AboutUI ui = new AboutUI();
 			ui.ShowDialog();
