@@ -34,9 +34,10 @@ namespace Perversy
 		private List<PFile> files = new List<PFile>();
 		/// <summary>
 		/// Column numbers follow the designer's column order: 0 status, 1 name, 2 size, 3 date, 4
-		/// version, 5 folder. When ascending is 1, the comparer's order is reversed after sorting.
+		/// version, 5 folder. When descending is 1, the comparer's ascending order is reversed
+		/// after sorting.
 		/// </summary>
-		private int sortColumn = 4, ascending = 1;
+		private int sortColumn = 4, descending = 1;
 		
 		public HistoryUI()
 		{
@@ -153,7 +154,7 @@ namespace Perversy
 	
 					// Reversing after the sort turns whichever order the comparer gives into the
 					// opposite display order.
-					if (this.ascending == 1)
+					if (this.descending == 1)
 						files.Reverse();
 	
 					this.labelBox.Text = "         " + p.Name + " | " + Path.GetFileName(files[0].Path);
@@ -597,16 +598,16 @@ namespace Perversy
 		{
 			if (this.sortColumn == e.Column)
 			{
-				if (this.ascending == 1)
-					this.ascending = 0;
+				if (this.descending == 1)
+					this.descending = 0;
 				else
-					this.ascending = 1;
+					this.descending = 1;
 			}
 			else
 			{
 				// A newly chosen column starts without the reverse. Clicking the same column again
 				// toggles it.
-				this.ascending = 0;
+				this.descending = 0;
 				this.sortColumn = e.Column;
 			}
 			this.LoadItems(null, null);
