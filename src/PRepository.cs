@@ -529,11 +529,11 @@ namespace Perversy
             bool hasErrorOccured = false;
 
             //For each file in the project folder
-            foreach (string i in fis)
+            foreach (string file in fis)
             {
                 // The project's own archive sits inside the project folder and must not be tracked
                 // as a file.
-                if (Path.GetExtension(i) != ".PerVerSy-7z")
+                if (Path.GetExtension(file) != ".PerVerSy-7z")
                 {
                     bool exists = false;
 
@@ -543,14 +543,14 @@ namespace Perversy
 
                         // The match ignores case. The Substring removes the project path plus one
                         // separator, so it assumes p.Path has no trailing separator.
-                        if (p.Files[j].Path.ToLower() == i.Substring(prjpath.Length + 1).ToLower())
+                        if (p.Files[j].Path.ToLower() == file.Substring(prjpath.Length + 1).ToLower())
                         {
                             try
                             {
                                 if (p.Files[j].Status != PMVSFileStatus.Error)
                                 {
                                     string sumArchive = p.Files[j].CheckSum;
-                                    string sumDirectory = GetFileCheckSum(i);
+                                    string sumDirectory = GetFileCheckSum(file);
 
                                     if (sumArchive == sumDirectory)
                                     {
@@ -592,11 +592,11 @@ namespace Perversy
                         //Adauga un fisier pt care nu ecista versiuni anterioare n perversy
                         PFile pf = new PFile();
                         pf.CheckSum = "0000000000";
-                        pf.Path = i.Substring(prjpath.Length + 1);
+                        pf.Path = file.Substring(prjpath.Length + 1);
                         pf.Version = 0;
                         try
                         {
-                            FileInfo fi = new FileInfo(i);
+                            FileInfo fi = new FileInfo(file);
                             pf.Archived = false;
                             pf.CheckSum = GetFileCheckSum(fi.Length, fi.LastWriteTime);
                             pf.Status = PMVSFileStatus.New;
@@ -655,9 +655,9 @@ namespace Perversy
 
                 List<PFile> myPFiles = new List<PFile>();
 
-                foreach (string i in listFiles)
+                foreach (string entry in listFiles)
                 {
-                    string[] tokens = i.Split("?".ToCharArray());
+                    string[] tokens = entry.Split("?".ToCharArray());
                     PFile f = new PFile();
                     f.Status = PMVSFileStatus.Ok;
                     f.Path = tokens[1];
