@@ -486,31 +486,31 @@ namespace Perversy
             {
                 string[] tokens = s.Split("?".ToCharArray());
                 string path = tokens[1];
-                PFile f2 = p.GetItemByPath(path);
+                PFile f = p.GetItemByPath(path);
                 
                 //File must be created
-                if (f2 == null)
+                if (f == null)
                 {
-                    f2 = new PFile();
-                    f2.Status = PMVSFileStatus.Deleted;                    
-                    f2.Path = tokens[1];
-                    f2.Size = long.Parse(tokens[2]);
-                    f2.ModifDate = DateTime.Parse(tokens[3]);
-                    f2.Version = long.Parse(tokens[0]);
-                    f2.CheckSum = GetFileCheckSum(f2.Size, f2.ModifDate);
+                    f = new PFile();
+                    f.Status = PMVSFileStatus.Deleted;                    
+                    f.Path = tokens[1];
+                    f.Size = long.Parse(tokens[2]);
+                    f.ModifDate = DateTime.Parse(tokens[3]);
+                    f.Version = long.Parse(tokens[0]);
+                    f.CheckSum = GetFileCheckSum(f.Size, f.ModifDate);
 
-                    p.Files.Add(f2);
+                    p.Files.Add(f);
                 }
                 else
                 {
                     long newver = long.Parse(tokens[0]);
                     //File must be changed
-                    if (newver > f2.Version)
+                    if (newver > f.Version)
                     {
-                        f2.Size = long.Parse(tokens[2]);
-                        f2.ModifDate = DateTime.Parse(tokens[3]);
-                        f2.Version = newver;
-                        f2.CheckSum = GetFileCheckSum(f2.Size, f2.ModifDate);
+                        f.Size = long.Parse(tokens[2]);
+                        f.ModifDate = DateTime.Parse(tokens[3]);
+                        f.Version = newver;
+                        f.CheckSum = GetFileCheckSum(f.Size, f.ModifDate);
                     }
                 }
             }
