@@ -423,8 +423,7 @@ namespace Perversy
             //so we need convert this into a printable 
             //string using 'ToBase64String' method
             byte[] arrbytHashValue = sha1.ComputeHash(System.Text.Encoding.ASCII.GetBytes(a));
-            string base64String = System.Convert.ToBase64String(arrbytHashValue);
-            return base64String;
+            return System.Convert.ToBase64String(arrbytHashValue);
         }
 
         /// <summary>
@@ -438,8 +437,7 @@ namespace Perversy
             //so we need convert this into a printable 
             //string using 'ToBase64String' method
             byte[] arrbytHashValue = sha1.ComputeHash(System.Text.Encoding.ASCII.GetBytes(a));
-            string base64String = System.Convert.ToBase64String(arrbytHashValue);
-            return base64String;
+            return System.Convert.ToBase64String(arrbytHashValue);
         }
 
         /// <summary>
